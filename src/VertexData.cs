@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class VertexData
+{
+	/// <summary>
+	/// This stays null until a caller assigns it.
+	/// </summary>
+	public Vector3[] permaVerts;
+}
