@@ -202,10 +202,10 @@ public class ChaseTests : EngineTest
 		Engine.Frame(0.02f);
 		Assert.True(spawner.enabled);
 		Trigger("cop", player.transform.position);
-		Run(5);
-		Assert.Equal(0.5f, race.bustedBar.sliderValue, 2);
+		Run(9.5f);
+		Assert.Equal(0.95f, race.bustedBar.sliderValue, 2);
 		Assert.False(race.busted.activeSelf);
-		Run(5.1f);
+		Run(0.6f);
 		Assert.True(race.busted.activeSelf);
 		CarControl car = player.GetComponent<CarControl>();
 		Assert.True(!car.readUserInput && car.brakeInput == 1 && car.handbrakeInput == 1);

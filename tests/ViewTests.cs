@@ -136,13 +136,13 @@ public class ViewTests : EngineTest
 	[Fact]
 	public void NodesLinkWithSpeedMultipliersDropDestroyedLinksAndCacheThePosition()
 	{
-		Node a = Make("START").AddComponent<Node>(), b = Make("B", 0, 0, 90).AddComponent<Node>(), c = Make("C", 0, 0, 300).AddComponent<Node>();
+		Node a = Make("START", 0, 0, -10).AddComponent<Node>(), b = Make("B", 0, 0, 80).AddComponent<Node>(), c = Make("C", 0, 0, 290).AddComponent<Node>();
 		Assert.True(a.AddNextNode(b) && a.AddNextNode(c));
 		Assert.Equal(new[] { 0.4f, 1 }, a.MaxSpeedMultiplier);
 		Assert.InRange(a.FindSingleNextNodeIndex, 0, 1);
 		Engine.Frame(0.02f);
 		a.transform.position = new Vector3(5, 0, 0);
-		Assert.Equal(new Vector3(), a.Position);
+		Assert.Equal(new Vector3(0, 0, -10), a.Position);
 
 		UnityEngine.Object.Destroy(b.gameObject);
 		Engine.Frame(0.02f);
