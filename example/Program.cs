@@ -72,8 +72,8 @@ static class Program
 	{
 		GameObject player = GameObject.Find("_Mustang");
 		CarAI[] awake = UnityEngine.Object.FindObjectsOfType(typeof(CarAI)).Cast<CarAI>().Where(c => c.GetComponent<CarControl>().enabled).ToArray();
-		float nearest = awake.Select(c => Vector3.Distance(c.transform.position, player.transform.position)).DefaultIfEmpty(float.NaN).Min();
-		Console.WriteLine($"t={Time.time,4:F0}s  road {player.transform.position.z,6:F0} m  speed {player.GetComponent<CarControl>().forwardSpeed,3:F0} m/s  police awake {awake.Length}, nearest {nearest,5:F0} m  busted bar {GameObject.Find("BustedBar").GetComponent<UISlider>().sliderValue:F2}");
+		string nearest = awake.Length == 0 ? "-" : awake.Min(c => Vector3.Distance(c.transform.position, player.transform.position)).ToString("F0") + " m";
+		Console.WriteLine($"t={Time.time,4:F0}s  road {player.transform.position.z,6:F0} m  speed {player.GetComponent<CarControl>().forwardSpeed,3:F0} m/s  police awake {awake.Length}, nearest {nearest,6}  busted bar {GameObject.Find("BustedBar").GetComponent<UISlider>().sliderValue:F2}");
 	}
 
 	static GameObject Make(string name, Vector3 position, Transform parent = null)

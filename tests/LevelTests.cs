@@ -64,29 +64,33 @@ public class LevelTests : EngineTest
 		Assert.True(movie.isPlaying);
 	}
 
-	InGameManager Paused()
+	InGameManager manager;
+
+	void Escape()
 	{
-		InGameManager manager = Make("InGameMenu").AddComponent<InGameManager>();
-		manager.pauseMenu = Make("PauseMenu");
-		manager.pauseMenu.SetActive(false);
-		Engine.Frame(0.02f);
+		if (!manager)
+		{
+			manager = Make("InGameMenu").AddComponent<InGameManager>();
+			manager.pauseMenu = Make("PauseMenu");
+			manager.pauseMenu.SetActive(false);
+			Engine.Frame(0.02f);
+		}
 		Input.PressKey(KeyCode.Escape);
 		Engine.Frame(0.02f);
-		return manager;
 	}
 
 	[Fact]
 	public void EscapeTogglesPauseAndMainMenuLeavesIt()
 	{
-		InGameManager manager = Paused();
+		Escape();
 		Assert.True(manager.pauseMenu.activeSelf);
 		Assert.Equal(0, Time.timeScale);
-		Input.PressKey(KeyCode.Escape);
-		Engine.Frame(0.02f);
+		Escape();
 		Assert.False(manager.pauseMenu.activeSelf);
 		Assert.Equal(1, Time.timeScale);
 
-		Paused().gameObject.SendMessage("MainMenu");
+		Escape();
+		manager.gameObject.SendMessage("MainMenu");
 		Engine.Frame(0.02f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal(1, Time.timeScale);
@@ -95,13 +99,14 @@ public class LevelTests : EngineTest
 	[Fact]
 	public void ContinueStaysUnpausedAndRestartKeepsTimeStopped()
 	{
-		InGameManager manager = Paused();
+		Escape();
 		manager.gameObject.SendMessage("Continue");
 		Engine.Frame(0.02f);
 		Assert.False(manager.paused || manager.pauseMenu.activeSelf);
 		Assert.Equal(1, Time.timeScale);
 
-		Paused().gameObject.SendMessage("Restart");
+		Escape();
+		manager.gameObject.SendMessage("Restart");
 		Engine.Frame(0.02f);
 		Assert.Equal("HighWay", Application.loadedLevelName);
 		Assert.Equal(0, Time.timeScale);
