@@ -34,8 +34,7 @@ namespace UnityEngine
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Input.NextFrame();
-			MonoBehaviour[] behaviours = Behaviours();
-			foreach (MonoBehaviour b in behaviours)
+			foreach (MonoBehaviour b in Behaviours())
 			{
 				if (!b.started && Runs(b))
 				{
