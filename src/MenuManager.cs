@@ -42,9 +42,17 @@ public class MenuManager : MonoBehaviour {
 
 	private int qual;
 
+	static MenuManager kept;
 
 	void Start()
 	{
+		// A reloaded menu scene brings a manager wired to its own panels, so the one kept from the
+		// last visit goes.
+		if(kept != null)
+		{
+			Destroy(kept.gameObject);
+		}
+		kept = this;
 		DontDestroyOnLoad(this);
 	}
 

@@ -34,9 +34,6 @@ public class Node : MonoBehaviour
 	{
 		get
 		{
-			// Seeding from frame time reseeds the shared generator on every read.
-			Random.seed = (int)(Time.deltaTime * 1000f);		
-
 			if (NextNodes.Count == 1)
 			{
 				return 0;

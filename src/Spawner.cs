@@ -55,7 +55,7 @@ public class Spawner : MonoBehaviour {
 		newCar.GetComponent<CarVisuals>().enabled = true;
 		newCar.GetComponent<CarSettings>().enabled = true;
         newCar.GetComponent<CarAI>().origCar = true;
-        newCar.GetComponent<Rigidbody>().velocity = transform.forward * 30;
+        newCar.GetComponent<Rigidbody>().velocity = newCar.transform.forward * 30;
 
 
 

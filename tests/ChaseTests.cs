@@ -154,7 +154,7 @@ public class ChaseTests : EngineTest
 		Assert.Equal(new Vector3(7, 0, 40), car.transform.position);
 		Assert.True(car.origCar && car.hasSpawned);
 		Assert.True(car.GetComponent<CarControl>().enabled && car.GetComponent<CarVisuals>().enabled && car.GetComponent<CarSettings>().enabled);
-		Assert.Equal(spawner.transform.forward * 30, car.rigidbody.velocity);
+		Assert.Equal(car.transform.forward * 30, car.rigidbody.velocity);
 		Assert.Equal(1, Spawner.currentWait);
 	}
 

@@ -89,6 +89,12 @@ public class MenuTests : EngineTest
 		Assert.False(menu.medium || menu.hard);
 		Assert.Equal("Highway", Application.loadedLevelName);
 		Assert.True(GameObject.Find("_MenuManager"));
+
+		Application.levels["MainMenu"] = () => Make("_MenuManager").AddComponent<MenuManager>();
+		Application.LoadLevel("MainMenu");
+		Run(0.04f);
+		Assert.False(menu);
+		Assert.Single(Object.FindObjectsOfType(typeof(MenuManager)));
 	}
 
 	[Fact]

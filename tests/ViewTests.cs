@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -139,8 +140,8 @@ public class ViewTests : EngineTest
 		Node a = Make("START", 0, 0, -10).AddComponent<Node>(), b = Make("B", 0, 0, 80).AddComponent<Node>(), c = Make("C", 0, 0, 290).AddComponent<Node>();
 		Assert.True(a.AddNextNode(b) && a.AddNextNode(c));
 		Assert.Equal(new[] { 0.4f, 1 }, a.MaxSpeedMultiplier);
-		Assert.InRange(a.FindSingleNextNodeIndex, 0, 1);
 		Engine.Frame(0.02f);
+		Assert.Equal(2, Enumerable.Range(0, 40).Select(i => a.FindSingleNextNodeIndex).Distinct().Count());
 		a.transform.position = new Vector3(5, 0, 0);
 		Assert.Equal(new Vector3(0, 0, -10), a.Position);
 
