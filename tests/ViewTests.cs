@@ -141,7 +141,7 @@ public class ViewTests : EngineTest
 		Assert.True(a.AddNextNode(b) && a.AddNextNode(c));
 		Assert.Equal(new[] { 0.4f, 1 }, a.MaxSpeedMultiplier);
 		Engine.Frame(0.02f);
-		Assert.Equal(2, Enumerable.Range(0, 40).Select(i => a.FindSingleNextNodeIndex).Distinct().Count());
+		Assert.Equal(new[] { 0, 1 }, Enumerable.Range(0, 40).Select(i => a.FindSingleNextNodeIndex).Distinct().OrderBy(i => i));
 		a.transform.position = new Vector3(5, 0, 0);
 		Assert.Equal(new Vector3(0, 0, -10), a.Position);
 
