@@ -125,7 +125,7 @@ public class CarAI : CarExternalInput
 		this.m_CarControl.steerInput = 0;
 		this.m_CarControl.brakeInput = 10;
 		this.rigidbody.AddExplosionForce(10000,transform.position,150);	
-		GameObject newExplosion = (GameObject)Instantiate(explosion, this.transform.position, Quaternion.identity);
+		Instantiate(explosion, this.transform.position, Quaternion.identity);
 		// Only cars flagged origCar request a replacement. origCar defaults to false.
 		if (origCar)
 			spawner.spawnCar = true;

@@ -33,7 +33,7 @@ public class Spawner : MonoBehaviour {
         // Decays by one per second; spawnCarAfterDelay polls it every 0.5 s.
         if(currentWait > 0)
         {
-            currentWait -= (float)Time.deltaTime;
+            currentWait -= Time.deltaTime;
         }
 	}
 

@@ -36,7 +36,7 @@ public class WinLoseCondition : MonoBehaviour {
 
 		// Slider runs 0..1, so dividing by 10 matches the 10-second bust threshold: 5 seconds of
 		// contact shows half a bar.
-		bustedBar.sliderValue = (float)arrestTime/10;
+		bustedBar.sliderValue = arrestTime/10;
 
 		if(canArrest)
 		{
