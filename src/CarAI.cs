@@ -214,7 +214,7 @@ public class CarAI : CarExternalInput
 
 			// The cap scales with distance. For example, 112.5 units, maxSpeed 90 and multiplier
 			// 0.5 give 22.5, and the cap is never below MIN_SPEED (7).
-			this.maxAllowedSpeed = (this.distanceToNode / 225) * this.m_CarControl.maxSpeed * this.lastNodeTarget.MaxSpeedMultiplier[this.nodeTargetIndex];
+			this.maxAllowedSpeed = (this.distanceToNode / Node.BRAKE_DISTANCE_MAX) * this.m_CarControl.maxSpeed * this.lastNodeTarget.MaxSpeedMultiplier[this.nodeTargetIndex];
 			
 			if(this.maxAllowedSpeed < MIN_SPEED)
 				this.maxAllowedSpeed = MIN_SPEED;
@@ -235,7 +235,7 @@ public class CarAI : CarExternalInput
 
 	private void AssignSpeedForRam()
 	{
-		this.maxAllowedSpeed = (this.distanceToTarget / 225) * this.m_CarControl.maxSpeed;
+		this.maxAllowedSpeed = (this.distanceToTarget / Node.BRAKE_DISTANCE_MAX) * this.m_CarControl.maxSpeed;
 		
 		if(this.maxAllowedSpeed < MIN_SPEED)
 			this.maxAllowedSpeed = MIN_SPEED;
