@@ -4,11 +4,6 @@ using UnityEngine;
 /// </summary>
 public class LoadTaldeMex : MonoBehaviour { 
 
-	public LoadTaldeMex()
-	{
-
-	}
-
 	void TaldeMex()
 	{
 		Application.ExternalEval("window.open('http://www.studio.example','_blank')");	

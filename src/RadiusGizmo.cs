@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class RadiusGizmo : MonoBehaviour {
 
-	public RadiusGizmo()
-	{
-	}	
 	void OnDrawGizmosSelected()
 	{
 		Gizmos.DrawIcon(transform.position,"Light Gizmo.tiff",true);
